@@ -40,18 +40,12 @@ namespace LorriNex.Core.UI
 
         public async void SelectDownloadsFolder()
         {
-            var filepickerdialog = new OpenFileDialog();
-            filepickerdialog.AllowMultiple = false;
-            var filepaths = await filepickerdialog.ShowAsync(this);
+            var folderpickerdialog = new OpenFolderDialog();
+            var folderpath = await folderpickerdialog.ShowAsync(this);
 
-            if(filepaths == null || filepaths.Length == 0)
+            if(Directory.Exists(folderpath))
             {
-                return;
-            }
-
-            if(Directory.Exists(filepaths[0]))
-            {
-                _viewModel.DownloadFolderVal = filepaths[0];
+                _viewModel.DownloadFolderVal = folderpath;
             }
         }
 

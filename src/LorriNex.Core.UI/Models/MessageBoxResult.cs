@@ -1,0 +1,10 @@
+namespace LorriNex.Core.UI.Models
+{
+    public enum MessageBoxResult
+    {
+        Ok,
+        Cancel,
+        Yes,
+        No
+    }
+}

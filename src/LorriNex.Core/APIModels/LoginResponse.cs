@@ -1,0 +1,7 @@
+namespace LorriNex.Core.APIModels
+{
+    public class LoginResponse
+    {
+        public string Token { get; set; }
+    }
+}
