@@ -52,7 +52,7 @@ namespace LorriNex.Core.UI
         {
             var request = new LoginRequest
             {
-                UserNameField = _email.Text.ToLowerInvariant(),
+                UserNameField = _email.Text?.ToLowerInvariant(),
                 PasswordField = _password.Text
             };
 

@@ -44,7 +44,7 @@ namespace LorriNex.Core.UI.Tests
             var completed = false;
             TestApp.UseConfig(TestApp.ServerUrl);
 
-            var window = Show(_ => completed = true, "", TestApp.Password);
+            var window = Show(_ => completed = true, null, TestApp.Password);
             TestApp.Click(window, "Sign in");
             Assert.Equal("Invalid Username or Password.", await TestApp.MessageOf(window));
 
