@@ -49,7 +49,7 @@ namespace LorriNex.Core.UI
             void AddButton(String caption, MessageBoxResult r, bool isCancel)
             {
                 var btn = new Button { Content = caption };
-                btn.Click += (__, e) =>
+                btn.Click += (o, e) =>
                 {
                     res = r;
                     msgBox.Close();
@@ -96,7 +96,7 @@ namespace LorriNex.Core.UI
                     break;
             }
             var tcs = new TaskCompletionSource<MessageBoxResult>();
-            msgBox.Closed += (e, o) =>
+            msgBox.Closed += (o, e) =>
             {
                 tcs.TrySetResult(res);
             };
